@@ -1,0 +1,182 @@
+using UnityEngine;
+
+/// <summary>
+/// Scene-wide singleton set in Awake; a second instance does not replace the first.
+/// </summary>
+public class SkillManager : MonoBehaviour {
+    [HideInInspector]
+    public static SkillManager Skill_Manager = null;
+    /*
+     * 0 -  火
+     * 1 -  金
+     * 2 -  土
+     * 3 -  日
+     * 4 -  月
+     * 5 -  全消
+     */
+    #region 外部參數
+    [HideInInspector]
+    public bool IsFury;
+    [HideInInspector]
+    public bool IsHappiness;
+    [HideInInspector]
+    public bool IsSorrow;
+    [HideInInspector]
+    public bool IsSun;
+    [HideInInspector]
+    public bool IsMoon;
+    [HideInInspector]
+    public bool IsDemolition;
+
+    [HideInInspector]
+    public GameObject FuryEF;
+    [HideInInspector]
+    public GameObject HappinessEF;
+    [HideInInspector]
+    public GameObject SorrowEF;
+    [HideInInspector]
+    public GameObject SunEF;
+    [HideInInspector]
+    public GameObject MoonEF;
+    [HideInInspector]
+    public GameObject DemolitionEF;
+    [HideInInspector]
+    public GameObject TimePlusEF;
+    #endregion 外部參數
+
+    private float Timer1;
+    private float Timer2;
+    private float Timer3;
+    private float Timer4;
+    private float Timer5;
+    private float Timer6;
+    private void Awake() {
+        if (Skill_Manager == null) {
+            Skill_Manager = this;
+        }
+    }
+
+    // Use this for initialization
+    private void Start() {
+    }
+
+    // Update is called once per frame
+    private void Update() {
+        setSkillCoolDown();
+    }
+
+    private void setSkillCoolDown() {
+        if (IsFury) {
+            Timer1 -= Time.deltaTime;
+            if (Timer1 <= 0) {
+                IsFury = false;
+            }
+        }
+        if (IsHappiness) {
+            Timer2 -= Time.deltaTime;
+            if (Timer2 <= 0) {
+                IsHappiness = false;
+            }
+        }
+
+        if (IsSorrow) {
+            Timer3 -= Time.deltaTime;
+            if (Timer3 <= 0) {
+                IsSorrow = false;
+                // Undoes the halving from case 2; if BirdSpeed changed between, the restore is not
+                // exact.
+                Manager_PlayScene.Manager.Play_Manager.BirdSpeed *= 2;
+            }
+        }
+
+        if (IsSun) {
+            Timer4 -= Time.deltaTime;
+            if (Timer4 <= 0) {
+                IsSun = false;
+                SunEF.SetActive(false);
+                TimePlusEF.SetActive(false);
+            }
+        }
+        if (IsMoon) {
+            Timer5 -= Time.deltaTime;
+            if (Timer5 <= 0) {
+                IsMoon = false;
+                MoonEF.SetActive(false);
+            }
+        }
+        if (IsDemolition) {
+            Timer6 -= Time.deltaTime;
+            if (Timer6 <= 0) {
+                IsDemolition = false;
+                DemolitionEF.SetActive(false);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Item IDs follow the list above; Fury stops combo breaks and Happiness doubles single-pop
+    /// score, 10 s each, Sorrow halves speed for 5 s.
+    /// </summary>
+    public void setPropsBtn(int itemID) {
+        AudioControl.AudioCtrl._audio.PlayOneShot(AudioControl.AudioCtrl.UseItem);
+        switch (itemID) {
+            case 0:
+                AudioControl.AudioCtrl._audio.PlayOneShot(AudioControl.AudioCtrl.Skill_Fury);
+                IsFury = true;
+                Timer1 = 10;
+                FuryEF.SetActive(false);
+                FuryEF.SetActive(true);
+                break;
+
+            case 1:
+                AudioControl.AudioCtrl._audio.PlayOneShot(AudioControl.AudioCtrl.Skill_Happiness);
+                IsHappiness = true;
+                Timer2 = 10;
+                HappinessEF.SetActive(false);
+                HappinessEF.SetActive(true);
+                break;
+
+            case 2:
+                AudioControl.AudioCtrl._audio.PlayOneShot(AudioControl.AudioCtrl.Skill_Sorrow);
+                IsSorrow = true;
+                // Reusing Sorrow before it ends halves again but restores only once, leaving speed
+                // slower.
+                Manager_PlayScene.Manager.Play_Manager.BirdSpeed *= 0.5f;
+                Timer3 = 5;
+                SorrowEF.SetActive(false);
+                SorrowEF.SetActive(true);
+                break;
+
+            case 3:
+                AudioControl.AudioCtrl._audio.PlayOneShot(AudioControl.AudioCtrl.Skill_Sun);
+                IsSun = true;
+                // Pushed through the clamping property, so time never exceeds 60.
+                Manager_PlayScene.Manager.Play_Manager.CountDown_Time += 8;
+                AudioControl.AudioCtrl._audio.PlayOneShot(AudioControl.AudioCtrl.TimePlus);
+                TimePlusEF.SetActive(false);
+                TimePlusEF.SetActive(true);
+                SunEF.SetActive(false);
+                SunEF.SetActive(true);
+                Timer4 = 2;
+                break;
+
+            case 4:
+                AudioControl.AudioCtrl._audio.PlayOneShot(AudioControl.AudioCtrl.Skill_Moon);
+                IsMoon = true;
+                Manager_PlayScene.Manager.Play_Manager.setMoonLight();
+                MoonEF.SetActive(false);
+                MoonEF.SetActive(true);
+                Timer5 = 2;
+                break;
+
+            case 5:
+                AudioControl.AudioCtrl._audio.PlayOneShot(AudioControl.AudioCtrl.Skill_Demolition);
+                IsDemolition = true;
+                Manager_PlayScene.Manager.Play_Manager.setDemolition();
+                DemolitionEF.SetActive(false);
+                DemolitionEF.SetActive(true);
+                Timer6 = 2;
+                break;
+        }
+    }
+}
