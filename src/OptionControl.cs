@@ -1,7 +1,7 @@
 using UnityEngine;
 
-using AudioControl;
-using BGMControl;
+using static AudioControl;
+using static BGMControl;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
 public class OptionControl : MonoBehaviour {
