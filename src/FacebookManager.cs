@@ -258,6 +258,7 @@ public class FacebookManager : MonoBehaviour {
     public void QueryScores() {
 
         RankInfo_List.Clear();
+        FB.API("/app/scores?fields=score,user.limit(30)", HttpMethod.GET, QueryScoresCallback);
     }
 
 	void QueryScoresCallback(IResult result){
