@@ -139,13 +139,15 @@ public class PlayManager : MonoBehaviour {
         // Walks backward because matched entries are removed during the loop.
         for (int i = SaveBalls_List.Count - 1; i >= 0; i--) {
             if (SaveBalls_List[i].TypeNum == index) {
+                // Kept aside: a full fever meter clears SaveBalls_List inside CountFeverPower.
+                MemoryBall ball = SaveBalls_List[i];
                 // Only group-2 (owl) balls fill the fever meter.
-                if (SaveBalls_List[i].Group == 2) {
+                if (ball.Group == 2) {
                     CountFeverPower();
                 }
                 count++;
-                StartCoroutine(SaveBalls_List[i].Explosion());
-                SaveBalls_List.Remove(SaveBalls_List[i]);
+                StartCoroutine(ball.Explosion());
+                SaveBalls_List.Remove(ball);
                 CountScore();
                 ComboGet();
             } else if (i == 0 && count == 0) {
