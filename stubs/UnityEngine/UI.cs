@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Graphic : Behaviour
+    public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
         public bool raycastTarget = true;
@@ -25,7 +25,7 @@ namespace UnityEngine.UI
         public string text = "";
     }
 
-    public class Button : Behaviour
+    public class Button : MonoBehaviour
     {
         public class ButtonClickedEvent : UnityEvent { }
 
@@ -37,13 +37,13 @@ namespace UnityEngine.UI
 
     public class Canvas : Behaviour { }
 
-    public class CanvasScaler : Behaviour
+    public class CanvasScaler : MonoBehaviour
     {
         public Vector2 referenceResolution = new Vector2(800f, 600f);
         public float matchWidthOrHeight;
     }
 
-    public class GraphicRaycaster : Behaviour
+    public class GraphicRaycaster : MonoBehaviour
     {
         /// <summary>
         /// Every active Graphic under this object with raycastTarget whose rect (its world position
@@ -95,7 +95,7 @@ namespace UnityEngine.EventSystems
         public GameObject gameObject;
     }
 
-    public class EventSystem : Behaviour
+    public class EventSystem : MonoBehaviour
     {
         public static EventSystem current { get; private set; }
 
