@@ -163,8 +163,8 @@ public static class Scenes
         Transform rankPage = pageCtrl.PageGroup[4].transform;
         manager.RankCtrl = Rank(rankPage);
         Btn("RankBack", rankPage, () => pageCtrl.setShowPage(0));
-        Btn("Share", rankPage, () => FacebookManager.Instance.FBShare("Owl Memories", "My score", "Pop the memories the owls bring.", "http://game-studio.example/share.png"));
-        Btn("ShareAPI", rankPage, () => FacebookManager.Instance.ShareIAP("Owl Memories", "My score", "Beat my score!", "Pop the memories the owls bring.", "http://game-studio.example/", "http://game-studio.example/share.png"));
+        Btn("Share", rankPage, () => FacebookManager.Instance.FBShare("My score", "A new best", "Pop the memories the owls bring.", "http://game-studio.example/share.png"));
+        Btn("ShareAPI", rankPage, () => FacebookManager.Instance.ShareIAP("My score", "A new best", "Beat my score!", "Pop the memories the owls bring.", "http://game-studio.example/", "http://game-studio.example/share.png"));
         Btn("Invite", rankPage, () => FacebookManager.Instance.FBInvite());
 
         // The rewarded ad: the bird asks for it, the gift popup shows the item; its clip calls
