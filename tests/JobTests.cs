@@ -420,6 +420,7 @@ public class JobTests
         Assert.All(ice, piece => Assert.InRange(piece.localPosition.x, -3.6f, 3.6f));
         Assert.All(ice, piece => Assert.InRange(piece.localScale.x, 1f, 2f));
         Assert.Equal(4, ice.Select(piece => piece.localPosition.x).Distinct().Count());
+        Assert.Equal(4, ice.Select(piece => piece.localScale.x).Distinct().Count());
     }
 
     [Fact]
