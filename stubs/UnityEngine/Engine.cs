@@ -17,7 +17,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
     }
 
-    public enum KeyCode { None, Return, Escape, Space }
+    public enum KeyCode { None, Return }
 
     /// <summary>Holds what the host sets for one frame.</summary>
     public static class Input

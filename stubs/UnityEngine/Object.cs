@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        [NonSerialized] internal bool destroyed;
+        internal bool destroyed;
         string objectName = "";
 
         public virtual string name { get => objectName; set => objectName = value; }
@@ -43,15 +43,13 @@ namespace UnityEngine
 
     public sealed class GameObject : Object
     {
-        [NonSerialized] internal readonly List<Component> components = new List<Component>();
+        internal readonly List<Component> components = new List<Component>();
         internal bool active = true, kept;
         public int layer;
 
         public Transform transform { get; }
 
         public GameObject gameObject => this;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] types)
         {
