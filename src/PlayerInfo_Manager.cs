@@ -149,7 +149,7 @@ public class PlayerInfo_Manager : MonoBehaviour {
             Memorys_sprite[i] = IxriTro.AssetRelate.ResourcesLoadSprite("Memory" + (i + 1));
         }
 
-        // One flag a unlocked memory, in order: '1' while it is still new.
+        // One flag per unlocked memory, in order: '1' while it is still new.
         Save_Dic.Clear();
         Save_List.Clear();
         string memoryData = PlayerPrefs.GetString("MemoryData");
