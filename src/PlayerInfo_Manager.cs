@@ -157,16 +157,6 @@ public class PlayerInfo_Manager : MonoBehaviour {
             Save_Dic.Add(i + 1, memoryData[i] == '1');
             Save_List.Add(new SaveInfo { IsNew = memoryData[i] == '1' });
         }
-
-        // "item:count" pairs in the order picked.
-        Select_Dic.Clear();
-        SelectItemID_List.Clear();
-        foreach (string pick in PlayerPrefs.GetString("tempSelectData").Split(',')) {
-            if (pick.Length == 0) continue;
-            string[] pair = pick.Split(':');
-            Select_Dic.Add(int.Parse(pair[0]), int.Parse(pair[1]));
-            SelectItemID_List.Add(int.Parse(pair[0]));
-        }
     }
 
     #region Memory
@@ -215,16 +205,11 @@ public class PlayerInfo_Manager : MonoBehaviour {
     }
 
     /// <summary>
-    /// A pick still saved at MainScene's start means the round was left without time's up or Home:
-    /// its counts go back into the saved item counts, as TimesUpPanel refunds.
+    /// A pick still saved at MainScene's start was never confirmed, or its round was left without
+    /// time's up: it is dropped, as PlayManager.setPauseHomeBtn drops it, and no count comes back.
     /// </summary>
     public void CheckSelectData() {
         if (PlayerPrefs.HasKey("tempSelectData")) {
-            int[] numberArr = GetItemsNumberArr();
-            for (int i = 0; i < SelectItemID_List.Count; i++) {
-                numberArr[SelectItemID_List[i]] += Select_Dic[SelectItemID_List[i]];
-            }
-            SaveItemNumber(numberArr);
             Select_Dic.Clear();
             SelectItemID_List.Clear();
             PlayerPrefs.DeleteKey("tempSelectData");

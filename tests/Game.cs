@@ -23,12 +23,19 @@ static class Game
     public static void Start()
     {
         EngineLoop.Reset();
-        Screen.SetResolution(1334, 750, true);
         PlayerPrefs.DeleteAll();
         FB.Reset();
         Advertisement.Ready = true;
         Advertisement.Outcome = ShowResult.Finished;
         UnityEngine.Random.InitState(7);
+        Restart();
+    }
+
+    /// <summary>The app closed and opened again: a new world on the same PlayerPrefs.</summary>
+    public static void Restart()
+    {
+        EngineLoop.Reset();
+        Screen.SetResolution(1334, 750, true);
         SceneManager.LoadScene("Opening");
         EngineLoop.Frame(0f);
     }

@@ -349,7 +349,7 @@ public class JobTests
     }
 
     [Fact]
-    public void PlayerDataReloadsAndRefundsAPickLeftMidRound()
+    public void PlayerDataReloadsAndDropsAPickLeftAtARestart()
     {
         Game.Start();
         PlayerInfo_Manager player = Game.Player;
@@ -364,12 +364,10 @@ public class JobTests
         player.Save_List[0].IsNew = false;
         player.Save_Dic[1] = false;
         player.SaveMemoryData();
-        player.SaveItemNumber(new[] { 1, 2, 3, 4, 5, 6 });
-        player.Select_Dic.Add(4, 20);
-        player.SelectItemID_List.Add(4);
-        player.SaveSelectItems();
+        player.SaveItemNumber(new[] { 22, 0, 0, 0, 9, 1 });
 
-        player.PlayerInfo_Init();
+        Game.Restart();
+        player = Game.Player;
         Assert.True(player.Language == "ch");
         Assert.True(player.Music);
         Assert.False(player.Sound);
@@ -378,14 +376,33 @@ public class JobTests
         Assert.Equal(100, (int)player.BestScore);
         Assert.Equal(new[] { 2 }, player.NewMemoryID_List);
         Assert.Equal(19000, player.UnlockSoulAmount);
-        Assert.Equal(20, player.Select_Dic[4]);
         Assert.Equal(14, player.Memorys_sprite.Length);
 
-        // The round was left without time's up or Home: the next start gives the pick back.
-        Game.Log(() => { Host.Click("Skip"); Host.Wait(1f); });
-        Assert.Equal(new[] { 1, 2, 3, 4, 25, 6 }, player.GetItemsNumberArr());
+        // A pick never confirmed gives nothing at the next start.
+        Host.Click("Skip");
+        Host.Wait(1.5f);
+        Host.Click("Play");
+        Host.Wait(1.5f);
+        Host.Click("Item0");
+        Host.Click("Item4");
+        Game.Restart();
+        Host.Click("Skip");
+        Host.Wait(1.5f);
+        Assert.Equal(new[] { 22, 0, 0, 0, 9, 1 }, Game.Player.GetItemsNumberArr());
         Assert.False(PlayerPrefs.HasKey("tempSelectData"));
-        Assert.Empty(player.Select_Dic);
+
+        // A round left by quitting forfeits its confirmed pick, as Home does.
+        Host.Click("Play");
+        Host.Wait(1.5f);
+        Host.Click("Item4");
+        Host.Click("ItemConfirm");
+        Host.Wait(1f);
+        Game.Restart();
+        Host.Click("Skip");
+        Host.Wait(1.5f);
+        Assert.Equal(new[] { 22, 0, 0, 0, 0, 1 }, Game.Player.GetItemsNumberArr());
+        Assert.False(PlayerPrefs.HasKey("tempSelectData"));
+        Assert.Empty(Game.Player.Select_Dic);
     }
 
     [Fact]
