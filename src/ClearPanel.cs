@@ -131,6 +131,8 @@ public class ClearPanel : MonoBehaviour {
     if (Advertisement.IsReady("rewardedVideo")) {
       var options = new ShowOptions {resultCallback = HandleShowResult};
       Advertisement.Show("rewardedVideo", options);
+    } else {
+      IsScoreJump = true;
     }
   }
 
@@ -150,10 +152,12 @@ public class ClearPanel : MonoBehaviour {
       
       case ShowResult.Skipped:
         Debug.Log ("The ad was skipped before reaching the end.");
+        IsScoreJump = true;
         break;
       
       case ShowResult.Failed:
         Debug.LogError ("The ad failed to be shown.");
+        IsScoreJump = true;
         break;
     }
   }

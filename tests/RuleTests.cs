@@ -144,5 +144,28 @@ public class RuleTests
         Host.Click("ItemBack");
         Host.Wait(1f);
         Assert.False(Game.Active("AD_Bird"));
+
+        // On the clear panel the plain score counts after a skipped, failed or vanished ad.
+        Advertisement.Ready = true;
+        Host.Click("Play");
+        Host.Wait(1.5f);
+        Host.Click("ItemConfirm");
+        Host.Wait(1f);
+        foreach (var (outcome, ready) in new[] { (ShowResult.Skipped, true), (ShowResult.Failed, true), (ShowResult.Finished, false) })
+        {
+            Advertisement.Outcome = outcome;
+            Game.Play.Score = 30;
+            Game.WaitFor(() => Game.Active("ClearPanel"));
+            Host.Wait(1f);
+            Host.Click("AD_Bird");
+            Advertisement.Ready = ready;
+            Host.Click("PopConfirm");
+            Host.Wait(1.5f);
+            Assert.Equal("30", Game.Text("ClearScore"));
+            Assert.True(Game.Active("ClearConfirm"));
+            Host.Click("ClearConfirm");
+            Host.Click("Retry");
+            Advertisement.Ready = true;
+        }
     }
 }
