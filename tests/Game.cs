@@ -45,6 +45,11 @@ static class Game
     {
         Start();
         if (items.Length > 0) Player.SaveItemNumber(items);
+        SkipStory();
+    }
+
+    public static void SkipStory()
+    {
         Host.Click("Skip");
         Host.Wait(1.5f);
     }
@@ -53,6 +58,12 @@ static class Game
     public static void ToPlay(int[] items, params int[] picks)
     {
         ToMain(items);
+        Pick(picks);
+    }
+
+    /// <summary>From the main menu, the item page's picks confirmed into a round.</summary>
+    public static void Pick(params int[] picks)
+    {
         Host.Click("Play");
         Host.Wait(1.5f);
         foreach (int pick in picks) Host.Click("Item" + pick);

@@ -334,8 +334,7 @@ public class JobTests
         Assert.Equal("Player", FacebookManager.Instance.ProfileName);
         FB.AddScore("20002", "Ann", 90);
         FB.AddScore("30003", "Bob", 500);
-        Host.Click("Skip");
-        Host.Wait(1.5f);
+        Game.SkipStory();
         Host.Click("Rank");
         Host.Wait(1.5f);
         Assert.Equal("Bob", Game.Text("Rank1Name"));
@@ -379,27 +378,20 @@ public class JobTests
         Assert.Equal(14, player.Memorys_sprite.Length);
 
         // A pick never confirmed gives nothing at the next start.
-        Host.Click("Skip");
-        Host.Wait(1.5f);
+        Game.SkipStory();
         Host.Click("Play");
         Host.Wait(1.5f);
         Host.Click("Item0");
         Host.Click("Item4");
         Game.Restart();
-        Host.Click("Skip");
-        Host.Wait(1.5f);
+        Game.SkipStory();
         Assert.Equal(new[] { 22, 0, 0, 0, 9, 1 }, Game.Player.GetItemsNumberArr());
         Assert.False(PlayerPrefs.HasKey("tempSelectData"));
 
         // A round left by quitting forfeits its confirmed pick, as Home does.
-        Host.Click("Play");
-        Host.Wait(1.5f);
-        Host.Click("Item4");
-        Host.Click("ItemConfirm");
-        Host.Wait(1f);
+        Game.Pick(4);
         Game.Restart();
-        Host.Click("Skip");
-        Host.Wait(1.5f);
+        Game.SkipStory();
         Assert.Equal(new[] { 22, 0, 0, 0, 0, 1 }, Game.Player.GetItemsNumberArr());
         Assert.False(PlayerPrefs.HasKey("tempSelectData"));
         Assert.Empty(Game.Player.Select_Dic);

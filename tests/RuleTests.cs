@@ -147,10 +147,7 @@ public class RuleTests
 
         // On the clear panel the plain score counts after a skipped, failed or vanished ad.
         Advertisement.Ready = true;
-        Host.Click("Play");
-        Host.Wait(1.5f);
-        Host.Click("ItemConfirm");
-        Host.Wait(1f);
+        Game.Pick();
         foreach (var (outcome, ready) in new[] { (ShowResult.Skipped, true), (ShowResult.Failed, true), (ShowResult.Finished, false) })
         {
             Advertisement.Outcome = outcome;
