@@ -27,6 +27,8 @@ public static class Scenes
         Opening opening = camera.AddComponent<Opening>();
         GameObject bg = Obj("BG");
         opening.BG = bg.AddComponent<SpriteRenderer>();
+        // The fade overlay rests transparent until a tap or Skip fades it in.
+        opening.BG.color = new Color(1f, 1f, 1f, 0f);
         opening.BG_Anim = Anim(bg, Clip("Opening", 12f));
         opening.content = Add<Text>("Story", canvas);
         Button skip = null;

@@ -140,8 +140,10 @@ public class Opening : MonoBehaviour
 
     public void Skip(Button btn)
     {
-        // The button is disabled so a second press cannot start another FadeOut chain.
+        // The button is disabled so a second press cannot start another FadeOut chain. The fade
+        // starts above zero, as the tap's does, since it multiplies the colour.
         btn.enabled = false;
+        BG.color = new Color(1, 1, 1, 0.01f);
         StartCoroutine(FadeOut());
     }
 }

@@ -51,6 +51,7 @@ static class Game
     public static void SkipStory()
     {
         Host.Click("Skip");
+        WaitFor(() => Scene == "MainScene", 5f);
         Host.Wait(1.5f);
     }
 
