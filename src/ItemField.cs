@@ -24,7 +24,8 @@ public class ItemField : MonoBehaviour {
     void Start () {
         ItemCtrl = GetComponentInParent<ItemControl>();
         Select_Obj.SetActive(false);
-        NoneObj.SetActive(false);
+        // Start runs after ItemControl's first refresh, so the marker keeps that refresh's count.
+        NoneObj.SetActive(ItemCtrl.ItemsNumber[System.Array.IndexOf(ItemCtrl.ItemsGroup, this)] == 0);
     }
 
     // Update is called once per frame

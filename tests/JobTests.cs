@@ -136,6 +136,8 @@ public class JobTests
         Host.Click("Play");
         Host.Wait(1.5f);
         ItemControl items = Manager_MainScene.Manager.ItemCtrl;
+        Assert.True(items.ItemsGroup[2].NoneObj.activeSelf);
+        Assert.False(items.ItemsGroup[0].NoneObj.activeSelf);
         Host.Click("Item0");
         Assert.Equal(Game.Player.ItemInfo_List[0].Dialog_en, Game.Text("Dialog"));
         Host.Click("Item1");
