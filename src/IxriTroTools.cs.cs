@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Security.Cryptography;
 using System.Collections.Generic;
+using System.Globalization;
 public class IxriTro
 {
     public struct TypeRelate
@@ -17,13 +18,14 @@ public class IxriTro
         }
 
         /// <summary>
-        /// Expects at least two comma-separated numbers, e.g. "1.5,2" gives (1.5, 2). Extra parts
-        /// are ignored, and fewer than two throw IndexOutOfRangeException.
+        /// Expects at least two comma-separated numbers with a decimal point, whatever the device's
+        /// culture, e.g. "1.5,2" gives (1.5, 2). Extra parts are ignored, and fewer than two throw
+        /// IndexOutOfRangeException.
         /// </summary>
         public static Vector2 StringToVector2(string value)
         {
             string[] temp = value.Split(',');
-            return new Vector2(float.Parse(temp[0]), float.Parse(temp[1]));
+            return new Vector2(float.Parse(temp[0], CultureInfo.InvariantCulture), float.Parse(temp[1], CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -33,7 +35,7 @@ public class IxriTro
         public static Vector3 StringToVector3(string value)
         {
             string[] temp = value.Split(',');
-            return new Vector3(float.Parse(temp[0]), float.Parse(temp[1]), float.Parse(temp[2]));
+            return new Vector3(float.Parse(temp[0], CultureInfo.InvariantCulture), float.Parse(temp[1], CultureInfo.InvariantCulture), float.Parse(temp[2], CultureInfo.InvariantCulture));
         }
 
     }
@@ -45,7 +47,7 @@ public class IxriTro
         /// </summary>
         public static string MD5Type(string ConvertString , bool isShort = false , bool isToUpper = false)
         {
-            MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
+            using MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
             string result = string.Empty;
             if (isShort)
             {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Facebook.Unity;
 using UnityEngine;
@@ -441,6 +442,10 @@ public class JobTests
         Assert.Equal("3CD24FB0D6963F7D", IxriTro.SecureRelate.MD5Type("abc", true, true));
         Assert.Equal(2f, IxriTro.TypeRelate.StringToVector2("1.5,2").y);
         Assert.Equal(3f, IxriTro.TypeRelate.StringToVector3("1,2,3").z);
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Assert.Equal(1.5f, IxriTro.TypeRelate.StringToVector3("1.5,2,3").x); }
+        finally { CultureInfo.CurrentCulture = culture; }
 
         Game.ToMain();
         Input.SetMouse(new Vector3(667f, 375f, 0f), false);
