@@ -138,10 +138,9 @@ public class SkillManager : MonoBehaviour {
 
             case 2:
                 AudioControl.AudioCtrl._audio.PlayOneShot(AudioControl.AudioCtrl.Skill_Sorrow);
+                // Reusing Sorrow before it ends only restarts its timer, as the speed is restored once.
+                if (!IsSorrow) Manager_PlayScene.Manager.Play_Manager.BirdSpeed *= 0.5f;
                 IsSorrow = true;
-                // Reusing Sorrow before it ends halves again but restores only once, leaving speed
-                // slower.
-                Manager_PlayScene.Manager.Play_Manager.BirdSpeed *= 0.5f;
                 Timer3 = 5;
                 SorrowEF.SetActive(false);
                 SorrowEF.SetActive(true);

@@ -217,7 +217,9 @@ public class JobTests
         Assert.Equal("Number1", Game.Find<PropsBtn>("Prop0").Number_Img[1].sprite.name);
         Host.Wait(1f);
         Assert.True(Game.Find<Button>("Prop0").interactable);
-        Host.Wait(4f);
+        Host.Click("Prop0");
+        Assert.Equal(0.6f, Game.Play.BirdSpeed, 3);
+        Host.Wait(5.1f);
         Assert.Equal(1.2f, Game.Play.BirdSpeed, 3);
         Host.Click("Prop1");
         Assert.True(Game.Active("SunEF"));
