@@ -63,11 +63,11 @@ public class BGMControl : MonoBehaviour {
 			_audio.volume -= FadeSpeed * Time.deltaTime;
 
 			// Once nearly silent, the clip is picked by scene name: "PlayScene" gets Play_BGM and
-			// every other scene gets Main_BGM. Then the fade-in starts.
+			// every other scene gets Main_BGM. Then the fade-in starts, unless the music is off.
 			if (_audio.volume < 0.1f) {
 				IsFadeOut = false;
 				_audio.volume = 0;
-				IsFadeIn = true;
+				IsFadeIn = PlayerInfo_Manager.PlayerInfo.Music;
 
 
 				if (SceneManager.GetActiveScene().name != "PlayScene") {
@@ -86,7 +86,9 @@ public class BGMControl : MonoBehaviour {
 	}
     private void OnLevelFinishedLoading(Scene scene, LoadSceneMode mode) {
 
-        // Every scene load starts a fade-out, which then fades in the clip for the new scene.
+        // Every scene load starts a fade-out, which then fades in the clip for the new scene. A
+        // fade-in still running stops, so the two never cancel each other.
+        IsFadeIn = false;
         IsFadeOut = true;
     }
 

@@ -86,6 +86,11 @@ public class JobTests
         Assert.Equal(0, PlayerPrefs.GetInt("Sound"));
         Assert.Equal(0f, BGMControl.BGMCtrl._audio.volume);
         Assert.Equal(0f, AudioControl.AudioCtrl._audio.volume);
+        SceneManager.LoadScene("MainScene");
+        Host.Wait(1.5f);
+        Assert.Equal(0f, BGMControl.BGMCtrl._audio.volume);
+        Host.Click("Option");
+        Host.Wait(0.5f);
         Host.Click("Music");
         Assert.Equal(1f, BGMControl.BGMCtrl._audio.volume);
         Host.Click("OptionConfirm");
