@@ -154,6 +154,8 @@ public class PlayManager : MonoBehaviour {
                 ComboBreak();
             }
         }
+        // With no saved ball the loop never runs, and the press is a miss as well.
+        if (count == 0 && SaveBalls_List.Count == 0) ComboBreak();
         // Exploded balls renamed "ex" are purged after their 0.5 s explosion.
         StartCoroutine(DelayDelExBall());
     }
@@ -267,6 +269,7 @@ public class PlayManager : MonoBehaviour {
         float temp_ComboMul = 1 + Combo * 0.1f;
         temp_ComboMul = Mathf.Clamp(temp_ComboMul, 1, 11);
         Score += (int)(100 * temp_ComboMul);
+        Score_t.text = Score.ToString();
     }
 
     private void CountFeverPower() {
@@ -277,6 +280,9 @@ public class PlayManager : MonoBehaviour {
             FeverAmount += ComboMul;
             FerverImg.fillAmount = FeverAmount / 100;
         } else {
+            // Stops a fever-bird loop still running, before the wolf's own coroutines start, so only
+            // one loop remains.
+            StopAllCoroutines();
             WolfEF.gameObject.SetActive(false);
             WolfEF.gameObject.SetActive(true);
             AudioControl.AudioCtrl._audio.PlayOneShot(AudioControl.AudioCtrl.Skill_Wolf);
@@ -288,9 +294,6 @@ public class PlayManager : MonoBehaviour {
             FerverImg.fillAmount = FeverAmount;
             setDemolition();
             IsFever = true;
-            // Also cancels the DelayExplosion and purge coroutines just started, so only the
-            // fever-bird loop remains.
-            StopAllCoroutines();
             StartCoroutine(IsFeverTime());
         }
     }

@@ -22,6 +22,7 @@ public class RuleTests
         Assert.All(Game.Play.Owls_List.Where(o => o.gameObject.activeSelf), owl => Assert.Contains("del", owl.Group2_.name));
         float countDown = Game.Play.CountDown_Time;
         Host.Wait(3f);
+        Assert.False(Game.Active("WolfEF"));
         Assert.Equal(countDown, Game.Play.CountDown_Time);
         Assert.Contains(Game.Play.Birds_List, bird => bird.gameObject.activeSelf);
         Game.WaitFor(() => Game.Play.Group1_List.Any(g => g.gameObject.activeSelf && g.transform.parent == Game.Play.Birds_Group), 5f);
