@@ -70,6 +70,7 @@ public class ClearPanel : MonoBehaviour {
     SoulAmount_t.text = MySoul + "/" + UnlockSoul;
     SoulBarImg.fillAmount = MySoul / UnlockSoul;
     tempSpeed = 0;
+    tempNewMemoryID.Clear();
     ConfirmBtn.gameObject.SetActive(false);
 
     // If an ad is ready, the score count waits for the pop-up choice; otherwise it starts now.

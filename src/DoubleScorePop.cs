@@ -58,6 +58,7 @@ public class DoubleScorePop : MonoBehaviour {
     Title_t.text = Title;
     Content_t.text = Content;
     IsPop = true;
+    tempSpeed = 0;
     Pop_Obj.localScale = Vector3.zero;
   }
 

@@ -58,9 +58,9 @@ public class MemoryBall : MonoBehaviour {
     {
         if (IsZoom)
         {
-            // With Speed 5 at 60 fps, t is about 0.083, so the scale loses roughly 8% of what
-            // remains each frame.
-            transform.localScale = Vector3.Lerp(transform.localScale, Vector3.zero, tempSpeed + Speed * Time.deltaTime);
+            // tempSpeed grows by Speed per second, so the shrink eases in and ends after about 0.18 s,
+            // where the scale snaps to zero.
+            transform.localScale = Vector3.Lerp(transform.localScale, Vector3.zero, tempSpeed += Speed * Time.deltaTime);
             if (tempSpeed >= 0.9f)
             {
                 IsZoom = false;
@@ -86,6 +86,7 @@ public class MemoryBall : MonoBehaviour {
         {
             // IsPress makes the fall run only once, and a tapped ball never takes this path.
             IsPress = true;
+            IsSave = false;
             // Index 5 comes after the five color sprites, so Normal_sprite needs at least six
             // entries.
             BallSprite.sprite = Normal_sprite[5];

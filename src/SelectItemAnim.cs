@@ -70,6 +70,7 @@ public class SelectItemAnim : MonoBehaviour {
         ItemID = itemSpriteNumber;
         Select = true;
         IsSelect = true;
+        IsCancel = false;
         Item_Img.sprite = ItemCtrl.Items_sprite[ItemID];
         setItemNumber(ItemNumber);
     }
@@ -79,6 +80,7 @@ public class SelectItemAnim : MonoBehaviour {
         ItemID = itemSpriteNumber;
         Select = true;
         IsSelect = true;
+        IsCancel = false;
         Item_Img.sprite = ItemCtrl.Items_sprite[ItemID];
         setItemNumber(ItemNumber);
     }

@@ -11,10 +11,10 @@ public class SkillofIce : MonoBehaviour {
 			for (int j = 0; j < transform.childCount; j++) {
 				if(j != i){
 					// Any child within 1 unit on either axis alone is re-rolled. Resetting j
-					// restarts the scan, so with many children this may loop a long time.
+					// restarts the scan at child 0, so with many children this may loop a long time.
 					if((Mathf.Abs(transform.GetChild(j).localPosition.x - transform.GetChild(i).localPosition.x) < 1) ||(Mathf.Abs(transform.GetChild(j).localPosition.y - transform.GetChild(i).localPosition.y) < 1)){
 						transform.GetChild(j).localPosition = new Vector3(UnityEngine.Random.Range(-3.6f,3.6f),UnityEngine.Random.Range(-3.5f,6.4f),0);
-						j = 0;
+						j = -1;
 					}
 				}
 			}
