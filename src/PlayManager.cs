@@ -150,12 +150,10 @@ public class PlayManager : MonoBehaviour {
                 SaveBalls_List.Remove(ball);
                 CountScore();
                 ComboGet();
-            } else if (i == 0 && count == 0) {
-                ComboBreak();
             }
         }
-        // With no saved ball the loop never runs, and the press is a miss as well.
-        if (count == 0 && SaveBalls_List.Count == 0) ComboBreak();
+        // A press that popped nothing, with or without saved balls, is a miss.
+        if (count == 0) ComboBreak();
         // Exploded balls renamed "ex" are purged after their 0.5 s explosion.
         StartCoroutine(DelayDelExBall());
     }
