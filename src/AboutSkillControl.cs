@@ -10,11 +10,11 @@ public class AboutSkillControl : MonoBehaviour {
     private float[] ItemPos = new float[] { 1.95f, 0.97f, 0f, -0.97f, -1.95f, -2.95f };
     private int ShowItemID = 2;
     /// <summary>
-    /// An arrow press runs three phases in turn: IsZoonDown shrinks and hides the picture, IsMoving
+    /// An arrow press runs three phases in turn: IsZoomDown shrinks and hides the picture, IsMoving
     /// slides the group, then IsZoomUp grows the picture back to 1.5. All three share tempSpeed,
     /// and each phase resets it to 0 when it ends.
     /// </summary>
-    private bool IsMoving = false, IsZoomUp = false, IsZoonDown = false;
+    private bool IsMoving = false, IsZoomUp = false, IsZoomDown = false;
     private ItemControl ItemCtrl {
         get {
             return GetComponentInParent<ItemControl>();
@@ -70,13 +70,13 @@ public class AboutSkillControl : MonoBehaviour {
                 IsZoomUp = false; tempSpeed = 0f;
             }
         }
-        if (IsZoonDown) {
+        if (IsZoomDown) {
             tempSpeed += Speed * 2f * Time.deltaTime;
             ItemPic.transform.localScale = Vector3.Lerp(ItemPic.transform.localScale, Vector3.one, tempSpeed);
             if (tempSpeed > 0.9f) {
                 ItemPic.transform.localScale = Vector3.one;
                 ItemPic.gameObject.SetActive(false); tempSpeed = 0f;
-                IsZoonDown = false; IsMoving = true;
+                IsZoomDown = false; IsMoving = true;
             }
         }
     }
@@ -102,7 +102,7 @@ public class AboutSkillControl : MonoBehaviour {
             if (ShowItemID == 0) return;
             ShowItemID--;
         }
-        IsZoonDown = true;
+        IsZoomDown = true;
     }
 
     private void setResetInfo() {

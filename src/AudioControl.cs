@@ -49,9 +49,9 @@ public class AudioControl : MonoBehaviour {
     /// <summary>
     /// Muting sets the volume instead of stopping, so playback position is kept.
     /// </summary>
-    public void SwitchSound(bool tempBool) {
+    public void SwitchSound(bool isOn) {
 
-        if (tempBool)
+        if (isOn)
         {
             _audio.volume = 1f;
         }

@@ -95,10 +95,10 @@ public class BGMControl : MonoBehaviour {
     /// <summary>
     /// A fade still in progress keeps changing the volume after this call.
     /// </summary>
-    public void SwitchSound(bool tempBool)
+    public void SwitchSound(bool isOn)
     {
 
-        if (tempBool)
+        if (isOn)
         {
             _audio.volume = 1f;
         }

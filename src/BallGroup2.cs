@@ -143,9 +143,9 @@ public class BallGroup2 : MonoBehaviour {
     OpenBallNumber = 0;  // Reset it.. Because Not call Next Ball yet.
     // The int overload excludes 9, so a bar holds 6 to 8 balls. The frame grows about 55 units per
     // ball, from 385 for 6 to 495 for 8.
-    int Randon = Random.Range(6, 9);
-    tempTypeNumber = Randon;  // Product by Dieing.cs
-    switch (Randon) {
+    int BallNumber = Random.Range(6, 9);
+    tempTypeNumber = BallNumber;  // Product by Dieing.cs
+    switch (BallNumber) {
       case 3:
         Rect.sizeDelta = new Vector2(225, 117);
         break;
@@ -172,9 +172,9 @@ public class BallGroup2 : MonoBehaviour {
         break;
     }
 
-    // Balls from index Randon on are hidden, so the group needs at least Randon children.
+    // Balls from index BallNumber on are hidden, so the group needs at least BallNumber children.
     for (int i = 0; i < Ball_List.Count; i++) {
-      if (i < Randon) {
+      if (i < BallNumber) {
         if (Ball_List[i].gameObject.activeSelf == false) {
           Ball_List[i].gameObject.SetActive(true);
         }
@@ -202,11 +202,11 @@ public class BallGroup2 : MonoBehaviour {
   }
 
   private void setSliverBar () {
-    int Random = UnityEngine.Random.Range(-1, 1);
-    Random = 1;
+    int Roll = Random.Range(-1, 1);
+    Roll = 1;
     // A negative value selects sprite 1 (silver), otherwise sprite 0, so FrameBar_sprite needs two
     // entries.
-    if (Random < 0) {
+    if (Roll < 0) {
       IsSliverBar = true;
       FrameBar_Img.sprite = FrameBar_sprite[1];
     } else {

@@ -38,7 +38,7 @@ public class BlueBird : MonoBehaviour {
   public void Call () {
     gameObject.SetActive(true);
     setEnterDirection();
-    setRandian();
+    setArcCenter();
   }
 
   /// <summary>
@@ -50,8 +50,8 @@ public class BlueBird : MonoBehaviour {
     RelPoint = Random.Range(0f, 2.33f);
     // The int overload yields -1 or 0, so each side is picked half the time. The heights are 1 to
     // 4.
-    int tempRandon = Random.Range(-1, 1);
-    if (tempRandon >= 0) {
+    int Side = Random.Range(-1, 1);
+    if (Side >= 0) {
       // Right Enter..
       StartPos = transform.position = new Vector3(5f, Random.Range(1,5), 0);
       EndPos = new Vector3(-5f, Random.Range(1,5), 0);
@@ -66,9 +66,9 @@ public class BlueBird : MonoBehaviour {
   }
 
   /// <summary>
-  /// Sets the randian.
+  /// Sets the arc center.
   /// </summary>
-  private void setRandian () {
+  private void setArcCenter () {
     // CenterY is 5..9 or -10..-6. The arc centre sits CenterY below the midpoint; for example,
     // start (5,2) and end (-5,2) with CenterY 5 give centre (0,-3), an arc bulging upward.
     int Negative = Random.Range (-1, 1);

@@ -35,7 +35,7 @@ public class ClearPanel : MonoBehaviour {
   private float JumpSpeed = 2f;
   private float FlySpeed = 1f;
   private Vector3 StartPos = new Vector3(-5f, 3.5f, -2f);
-  private Vector3 TartgetPos = new Vector3(0f, 0.5f, -2f);
+  private Vector3 TargetPos = new Vector3(0f, 0.5f, -2f);
   /// <summary>
   /// Shared by every animation here; they run one after another and each resets it to 0 when done.
   /// </summary>
@@ -105,7 +105,7 @@ public class ClearPanel : MonoBehaviour {
     }
 
     if (IsFlying == true) {
-      setADsBirdFlyingIn(TartgetPos);
+      setADsBirdFlyingIn(TargetPos);
     }
   }
 
@@ -197,9 +197,9 @@ public class ClearPanel : MonoBehaviour {
     }
   }
 
-  private void setSoulBarGrow (float tempX, float tempY) {
+  private void setSoulBarGrow (float fromSoul, float toSoul) {
     tempSpeed += JumpSpeed * Time.deltaTime;
-    float SoulBarAmount = Mathf.Lerp(tempX/UnlockSoul, tempY/UnlockSoul, tempSpeed);
+    float SoulBarAmount = Mathf.Lerp(fromSoul/UnlockSoul, toSoul/UnlockSoul, tempSpeed);
     SoulBarImg.fillAmount = SoulBarAmount;
     SoulAmount_t.text = (int)Mathf.Lerp(tempSoul, MySoul, tempSpeed) + "/" + UnlockSoul;
     if (tempSpeed > 0.9f) {

@@ -217,12 +217,12 @@ public class FacebookManager : MonoBehaviour {
                 List<string> SharePermissions = new List<string>();
                 SharePermissions.Add("publish_actions");
 
-                FB.LogInWithPublishPermissions(SharePermissions, PublishLogInCallack) ;
+                FB.LogInWithPublishPermissions(SharePermissions, PublishLogInCallback) ;
             }
         }
 	}
 
-    void PublishLogInCallack(IResult result)
+    void PublishLogInCallback(IResult result)
     {
         if (result.Error != null)
         {

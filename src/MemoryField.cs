@@ -69,9 +69,9 @@ public class MemoryField : MonoBehaviour
     /// A true argument puts the field on screen at the centre, and false parks it at the right, off
     /// screen. IsOut is always the inverse of the argument.
     /// </summary>
-    public void setMemoryFieldInit(bool tempBool)
+    public void setMemoryFieldInit(bool isShown)
     {
-        IsOut = !tempBool;
+        IsOut = !isShown;
         if (!IsOut)
         {
             transform.position = TargetPos;

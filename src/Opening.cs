@@ -95,23 +95,23 @@ public class Opening : MonoBehaviour
     /// Each character starts a new coroutine that types the next one. StopAllCoroutines ends the
     /// whole chain.
     /// </summary>
-    IEnumerator Typewriter(int wordNum, string language, float WFS)
+    IEnumerator Typewriter(int wordNum, string story, float delay)
     {
-        content.text += language[wordNum];
-        yield return new WaitForSeconds(WFS);
+        content.text += story[wordNum];
+        yield return new WaitForSeconds(delay);
         wordNum++;
 
-        if (wordNum < language.Length)
+        if (wordNum < story.Length)
         {
             // The last nine characters are each typed 0.05 seconds slower than the one before, so
             // the ending slows down.
-            if (wordNum > language.Length - 10)
+            if (wordNum > story.Length - 10)
             {
-                StartCoroutine(Typewriter(wordNum, language, WFS + 0.05f));
+                StartCoroutine(Typewriter(wordNum, story, delay + 0.05f));
             }
             else
             {
-                StartCoroutine(Typewriter(wordNum, language, WFS));
+                StartCoroutine(Typewriter(wordNum, story, delay));
             }
         }
         

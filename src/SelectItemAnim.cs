@@ -27,7 +27,7 @@ public class SelectItemAnim : MonoBehaviour {
     [HideInInspector]
     public int ItemNumber = 0;
 
-    private Vector3 InitiPos = new Vector3(0f,0.9f,0f);
+    private Vector3 InitPos = new Vector3(0f,0.9f,0f);
     private Vector3 TargetPos;
     private float Speed = 3f;
     private bool IsSelect = false;
@@ -58,7 +58,7 @@ public class SelectItemAnim : MonoBehaviour {
         }
         IsSelect = false;
         IsCancel = false;
-        transform.position = InitiPos;
+        transform.position = InitPos;
         transform.localScale = Vector3.zero;
         tempSpeed = 0;
     }
@@ -129,7 +129,7 @@ public class SelectItemAnim : MonoBehaviour {
         if (IsSelect)
         {
             tempSpeed += Speed * Time.deltaTime;
-            transform.position = Vector3.Lerp(InitiPos, TargetPos, tempSpeed);
+            transform.position = Vector3.Lerp(InitPos, TargetPos, tempSpeed);
             transform.localScale = Vector3.Lerp(Vector3.zero, Vector3.one, tempSpeed);
             if (tempSpeed > 0.9f)
             {
@@ -142,14 +142,14 @@ public class SelectItemAnim : MonoBehaviour {
         if (IsCancel)
         {
             tempSpeed += Speed * Time.deltaTime;
-            // Lerping from the current position eases the return to InitiPos, while the scale
+            // Lerping from the current position eases the return to InitPos, while the scale
             // shrinks linearly from 1 to 0.
-            transform.position = Vector3.Lerp(transform.position, InitiPos, tempSpeed);
+            transform.position = Vector3.Lerp(transform.position, InitPos, tempSpeed);
             transform.localScale = Vector3.Lerp(Vector3.one, Vector3.zero, tempSpeed);
             if (tempSpeed > 0.9f)
             {
                 IsCancel = false;
-                transform.position = InitiPos;
+                transform.position = InitPos;
                 transform.localScale = Vector3.zero;
                 tempSpeed = 0;
             }

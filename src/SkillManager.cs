@@ -44,12 +44,12 @@ public class SkillManager : MonoBehaviour {
     public GameObject TimePlusEF;
     #endregion 外部參數
 
-    private float Timer1;
-    private float Timer2;
-    private float Timer3;
-    private float Timer4;
-    private float Timer5;
-    private float Timer6;
+    private float FuryTimer;
+    private float HappinessTimer;
+    private float SorrowTimer;
+    private float SunTimer;
+    private float MoonTimer;
+    private float DemolitionTimer;
     private void Awake() {
         if (Skill_Manager == null) {
             Skill_Manager = this;
@@ -67,21 +67,21 @@ public class SkillManager : MonoBehaviour {
 
     private void setSkillCoolDown() {
         if (IsFury) {
-            Timer1 -= Time.deltaTime;
-            if (Timer1 <= 0) {
+            FuryTimer -= Time.deltaTime;
+            if (FuryTimer <= 0) {
                 IsFury = false;
             }
         }
         if (IsHappiness) {
-            Timer2 -= Time.deltaTime;
-            if (Timer2 <= 0) {
+            HappinessTimer -= Time.deltaTime;
+            if (HappinessTimer <= 0) {
                 IsHappiness = false;
             }
         }
 
         if (IsSorrow) {
-            Timer3 -= Time.deltaTime;
-            if (Timer3 <= 0) {
+            SorrowTimer -= Time.deltaTime;
+            if (SorrowTimer <= 0) {
                 IsSorrow = false;
                 // Undoes the halving from case 2; if BirdSpeed changed between, the restore is not
                 // exact.
@@ -90,23 +90,23 @@ public class SkillManager : MonoBehaviour {
         }
 
         if (IsSun) {
-            Timer4 -= Time.deltaTime;
-            if (Timer4 <= 0) {
+            SunTimer -= Time.deltaTime;
+            if (SunTimer <= 0) {
                 IsSun = false;
                 SunEF.SetActive(false);
                 TimePlusEF.SetActive(false);
             }
         }
         if (IsMoon) {
-            Timer5 -= Time.deltaTime;
-            if (Timer5 <= 0) {
+            MoonTimer -= Time.deltaTime;
+            if (MoonTimer <= 0) {
                 IsMoon = false;
                 MoonEF.SetActive(false);
             }
         }
         if (IsDemolition) {
-            Timer6 -= Time.deltaTime;
-            if (Timer6 <= 0) {
+            DemolitionTimer -= Time.deltaTime;
+            if (DemolitionTimer <= 0) {
                 IsDemolition = false;
                 DemolitionEF.SetActive(false);
             }
@@ -123,7 +123,7 @@ public class SkillManager : MonoBehaviour {
             case 0:
                 AudioControl.AudioCtrl._audio.PlayOneShot(AudioControl.AudioCtrl.Skill_Fury);
                 IsFury = true;
-                Timer1 = 10;
+                FuryTimer = 10;
                 FuryEF.SetActive(false);
                 FuryEF.SetActive(true);
                 break;
@@ -131,7 +131,7 @@ public class SkillManager : MonoBehaviour {
             case 1:
                 AudioControl.AudioCtrl._audio.PlayOneShot(AudioControl.AudioCtrl.Skill_Happiness);
                 IsHappiness = true;
-                Timer2 = 10;
+                HappinessTimer = 10;
                 HappinessEF.SetActive(false);
                 HappinessEF.SetActive(true);
                 break;
@@ -141,7 +141,7 @@ public class SkillManager : MonoBehaviour {
                 // Reusing Sorrow before it ends only restarts its timer, as the speed is restored once.
                 if (!IsSorrow) Manager_PlayScene.Manager.Play_Manager.BirdSpeed *= 0.5f;
                 IsSorrow = true;
-                Timer3 = 5;
+                SorrowTimer = 5;
                 SorrowEF.SetActive(false);
                 SorrowEF.SetActive(true);
                 break;
@@ -156,7 +156,7 @@ public class SkillManager : MonoBehaviour {
                 TimePlusEF.SetActive(true);
                 SunEF.SetActive(false);
                 SunEF.SetActive(true);
-                Timer4 = 2;
+                SunTimer = 2;
                 break;
 
             case 4:
@@ -165,7 +165,7 @@ public class SkillManager : MonoBehaviour {
                 Manager_PlayScene.Manager.Play_Manager.setMoonLight();
                 MoonEF.SetActive(false);
                 MoonEF.SetActive(true);
-                Timer5 = 2;
+                MoonTimer = 2;
                 break;
 
             case 5:
@@ -174,7 +174,7 @@ public class SkillManager : MonoBehaviour {
                 Manager_PlayScene.Manager.Play_Manager.setDemolition();
                 DemolitionEF.SetActive(false);
                 DemolitionEF.SetActive(true);
-                Timer6 = 2;
+                DemolitionTimer = 2;
                 break;
         }
     }
