@@ -131,7 +131,6 @@ public class BallGroup1 : MonoBehaviour {
         Ball_List[1].transform.position = new Vector3(parentPos.x, parentPos.y - 0.9f, parentPos.z);
         Ball_List[2].gameObject.SetActive(false);
         Ball_List[3].gameObject.SetActive(false);
-        Ball_List[3].gameObject.SetActive(false);
         Ball_List[4].gameObject.SetActive(false);
         break;
       case 1:

@@ -7,8 +7,8 @@ public class CanvasControl : MonoBehaviour {
 
 		CanvasScaler Scaler = GetComponent<CanvasScaler> ();
 
-		float WScale = (float)Screen.width / Scaler.referenceResolution.x;
-		float HScale = (float)Screen.height / Scaler.referenceResolution.y;
+		float WScale = Screen.width / Scaler.referenceResolution.x;
+		float HScale = Screen.height / Scaler.referenceResolution.y;
 
 		// If the screen is relatively wider than the reference, match height (1), otherwise width
 		// (0). E.g. 2436x1125 over 1334x750 gives 1.83 > 1.5, so 1.

@@ -58,13 +58,12 @@ public class ClearPanel : MonoBehaviour {
     }
     Combo = Play_Manager.HightestCombo;
     Combo_t.text = Combo.ToString();
-    ComboBox.gameObject.SetActive(false);
+    ComboBox.SetActive(false);
     Score = Play_Manager.Score;
     PlayerInfo_Manager.PlayerInfo.BestScore = Score;
 
-    // The casts drop any fraction of the stored amounts.
-    MySoul = (int)PlayerInfo_Manager.PlayerInfo.MySoul;
-    UnlockSoul = (int)PlayerInfo_Manager.PlayerInfo.UnlockSoulAmount;
+    MySoul = PlayerInfo_Manager.PlayerInfo.MySoul;
+    UnlockSoul = PlayerInfo_Manager.PlayerInfo.UnlockSoulAmount;
     // TotalSoul gets the undoubled score; a later ad reward changes only Score.
     PlayerInfo_Manager.PlayerInfo.TotalSoul += Score;
     SoulAmount_t.text = MySoul + "/" + UnlockSoul;
@@ -111,11 +110,11 @@ public class ClearPanel : MonoBehaviour {
 
   public void setADsBirdFlyingIn (Vector3 targetPos) {
     tempSpeed += FlySpeed * Time.deltaTime;
-    AD_Bird.transform.position = Vector3.Slerp(AD_Bird.transform.position, targetPos, tempSpeed);
+    AD_Bird.position = Vector3.Slerp(AD_Bird.position, targetPos, tempSpeed);
     if (tempSpeed > 0.9f) {
       IsFlying = false;
       tempSpeed = 0;
-      AD_Bird.transform.position = targetPos;
+      AD_Bird.position = targetPos;
     }
   }
 
@@ -166,11 +165,11 @@ public class ClearPanel : MonoBehaviour {
   private void setNewMemoryZoomUp () {
     tempSpeed += ZoomSpeed * Time.deltaTime;
     // Takes about 0.3 s at ZoomSpeed 3.
-    NewMemory_Img.transform.localScale = Vector3.Lerp(new Vector3(0, 0, 0), new Vector3(1, 1, 1), tempSpeed);
+    NewMemory_Img.transform.localScale = Vector3.Lerp(Vector3.zero, Vector3.one, tempSpeed);
     if (tempSpeed > 0.9f) {
       IsNew = false;
       tempSpeed = 0;
-      NewMemory_Img.transform.localScale = new Vector3(1, 1, 1);
+      NewMemory_Img.transform.localScale = Vector3.one;
     }
   }
 
@@ -213,7 +212,7 @@ public class ClearPanel : MonoBehaviour {
         AudioControl.AudioCtrl._audio.PlayOneShot(AudioControl.AudioCtrl.ShowTotalCombo);
       }
 
-      ComboBox.gameObject.SetActive(true);
+      ComboBox.SetActive(true);
       CheckIsGetNewMemory();
     }
   }
@@ -226,7 +225,7 @@ public class ClearPanel : MonoBehaviour {
         // regrows from 0 and this check runs again, so several cards can unlock in one result.
         MySoul -= UnlockSoul;
         PlayerInfo_Manager.PlayerInfo.getNewMemory();
-        UnlockSoul = (int)PlayerInfo_Manager.PlayerInfo.UnlockSoulAmount;
+        UnlockSoul = PlayerInfo_Manager.PlayerInfo.UnlockSoulAmount;
         IsGetNewMemory = true;
         // The new card's id is taken as the last index of Save_Dic.
         int count = PlayerInfo_Manager.PlayerInfo.Save_Dic.Count-1;

@@ -203,7 +203,7 @@ public class FacebookManager : MonoBehaviour {
 	{
         // Only scores at least equal to the best are posted, so an equal score is posted again.
         // AccessToken.CurrentAccessToken must be non-null.
-        if (score >= (int)PlayerInfo_Manager.PlayerInfo.BestScore)
+        if (score >= PlayerInfo_Manager.PlayerInfo.BestScore)
         {
             // Kept in a field so the post made after a permission login sends this same score.
             MyScore_Dic["score"] = score.ToString();

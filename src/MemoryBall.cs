@@ -150,7 +150,7 @@ public class MemoryBall : MonoBehaviour {
         BallSprite.sprite = Normal_sprite[TypeNum];
 
         // 火花顏色
-        (Explosion_PS.GetComponent<ParticleSystemRenderer>() as ParticleSystemRenderer).material = Explosion_Effect[TypeNum];
+        Explosion_PS.GetComponent<ParticleSystemRenderer>().material = Explosion_Effect[TypeNum];
 
     }
 

@@ -128,8 +128,8 @@ public class MemoryControl : MonoBehaviour {
 
 	void setSoulBar ()
 	{
-		float mySoul = (int)PlayerInfo_Manager.PlayerInfo.MySoul;
-		float unlockSoulAmount = (int)PlayerInfo_Manager.PlayerInfo.UnlockSoulAmount;
+		float mySoul = PlayerInfo_Manager.PlayerInfo.MySoul;
+		float unlockSoulAmount = PlayerInfo_Manager.PlayerInfo.UnlockSoulAmount;
 
 		SoulAmount_t.text = mySoul + " / " + unlockSoulAmount;
 
@@ -169,7 +169,7 @@ public class MemoryControl : MonoBehaviour {
 				}
 			}
 
-			if (PlayerInfo_Manager.PlayerInfo.Language == (ObscuredString)"ch") {
+			if (PlayerInfo_Manager.PlayerInfo.Language == "ch") {
 				MemoryIntro_t.text = PlayerInfo_Manager.PlayerInfo.MemoryInfo_List [CurrentOrder - 1].Intro_ch;
 			} else {
 				MemoryIntro_t.text = PlayerInfo_Manager.PlayerInfo.MemoryInfo_List [CurrentOrder - 1].Intro_en;
@@ -208,9 +208,9 @@ public class MemoryControl : MonoBehaviour {
 
 		for (int i = 0; i < MemoryID_Img.Length; i++) {
 			// Two-digit padding picks one sprite per digit, so with two images, order 7 becomes
-			// "07" and shows Number_sprite[0] then Number_sprite[7]; subtracting 48 (the code of
-			// '0') turns each digit character into its sprite index.
-			MemoryID_Img [i].sprite = Number_sprite [strID [i] - 48];
+			// "07" and shows Number_sprite[0] then Number_sprite[7]; subtracting '0' turns each
+			// digit character into its sprite index.
+			MemoryID_Img [i].sprite = Number_sprite [strID [i] - '0'];
 		}
 	}
 

@@ -1,5 +1,6 @@
 using UnityEngine;
-using UnityEngine.UI;using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine.UI;
+using CodeStage.AntiCheat.ObscuredTypes;
 
 public class MemoryField : MonoBehaviour
 {

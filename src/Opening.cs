@@ -12,7 +12,7 @@ public class Opening : MonoBehaviour
     [HideInInspector]
     public Animator BG_Anim;
     [HideInInspector]
-    public UnityEngine.SpriteRenderer BG;
+    public SpriteRenderer BG;
 
     [HideInInspector]
     public Text content;

@@ -281,8 +281,8 @@ public class PlayManager : MonoBehaviour {
             // Stops a fever-bird loop still running, before the wolf's own coroutines start, so only
             // one loop remains.
             StopAllCoroutines();
-            WolfEF.gameObject.SetActive(false);
-            WolfEF.gameObject.SetActive(true);
+            WolfEF.SetActive(false);
+            WolfEF.SetActive(true);
             AudioControl.AudioCtrl._audio.PlayOneShot(AudioControl.AudioCtrl.Skill_Wolf);
             Wolf.SetTrigger("Wolf");
             // Stops the countdown until Update ends fever after 10 s.
@@ -298,7 +298,7 @@ public class PlayManager : MonoBehaviour {
 
     private IEnumerator DelayExplosion() {
         yield return new WaitForSeconds(1.5f);
-        WolfEF.gameObject.SetActive(false);
+        WolfEF.SetActive(false);
     }
 
     private void InstantiateOwl() {
@@ -371,7 +371,7 @@ public class PlayManager : MonoBehaviour {
     }
 
     public void setPauseBtn() {
-        PausePanel.gameObject.SetActive(true);
+        PausePanel.SetActive(true);
         AudioControl.AudioCtrl._audio.PlayOneShot(AudioControl.AudioCtrl.PauseBtn);
     }
 

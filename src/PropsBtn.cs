@@ -76,33 +76,30 @@ public class PropsBtn : MonoBehaviour {
         tempCD = CoolDownTime;
         SkillManager.Skill_Manager.setPropsBtn(ID);
         PlayerInfo_Manager.PlayerInfo.Select_Dic[ID] -= 1;
-        int number = PlayerInfo_Manager.PlayerInfo.Select_Dic[ID];
-        string Number_String = number.ToString();
-        setNumberImg(Number_String);
+        setNumberImg(PlayerInfo_Manager.PlayerInfo.Select_Dic[ID].ToString());
         PlayerInfo_Manager.PlayerInfo.SaveSelectItems();
     }
 
     public void setPropInfo(int number, int SpriteNumber) {
         ID = SpriteNumber;
         ItemBtn.image.sprite = Items_sprite[SpriteNumber];
-        string Number_String = number.ToString();
-        setNumberImg(Number_String);
+        setNumberImg(number.ToString());
     }
 
     /// <summary>
-    /// Shows up to two digits as sprites; subtracting 48 turns an ASCII digit into 0..9. Counts
+    /// Shows up to two digits as sprites; subtracting '0' turns a digit character into 0..9. Counts
     /// above 99 show only the first two digits.
     /// </summary>
     private void setNumberImg(string NumberString) {
         if (NumberString.Length > 1) {
             Number_Img[0].gameObject.SetActive(true);
             Number_Img[1].gameObject.SetActive(true);
-            Number_Img[0].sprite = Number_sprite[NumberString[0] - 48];
-            Number_Img[1].sprite = Number_sprite[NumberString[1] - 48];
+            Number_Img[0].sprite = Number_sprite[NumberString[0] - '0'];
+            Number_Img[1].sprite = Number_sprite[NumberString[1] - '0'];
         } else {
             // One digit goes in the second image, hiding the first.
             Number_Img[0].gameObject.SetActive(false);
-            Number_Img[1].sprite = Number_sprite[NumberString[0] - 48];
+            Number_Img[1].sprite = Number_sprite[NumberString[0] - '0'];
         }
     }
 }

@@ -105,22 +105,22 @@ public class SelectItemAnim : MonoBehaviour {
 
     void setItemNumber(int number)
     {
-        // Subtracting 48, the code of '0', turns each digit character into an index into
-        // Number_sprite. Only one or two digits are shown, so counts of 100 or more show just the
-        // first two digits. A negative number puts '-' at the front and gives an invalid index.
+        // Subtracting '0' turns each digit character into an index into Number_sprite. Only one or
+        // two digits are shown, so counts of 100 or more show just the first two digits. A negative
+        // number puts '-' at the front and gives an invalid index.
         string tempNumber = number.ToString();
         if (tempNumber.Length > 1)
         {
             Number_Img[0].gameObject.SetActive(true);
             Number_Img[1].gameObject.SetActive(true);
-            Number_Img[0].sprite = ItemCtrl.Number_sprite[tempNumber[0] - 48];
-            Number_Img[1].sprite = ItemCtrl.Number_sprite[tempNumber[1] - 48];
+            Number_Img[0].sprite = ItemCtrl.Number_sprite[tempNumber[0] - '0'];
+            Number_Img[1].sprite = ItemCtrl.Number_sprite[tempNumber[1] - '0'];
         }
         else
         {
             Number_Img[0].gameObject.SetActive(false);
             // A single digit always goes in the second slot, and the first slot is hidden.
-            Number_Img[1].sprite = ItemCtrl.Number_sprite[tempNumber[0] - 48];
+            Number_Img[1].sprite = ItemCtrl.Number_sprite[tempNumber[0] - '0'];
         }
     }
 

@@ -4,12 +4,12 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public class TimesUpPanel : MonoBehaviour, IPointerClickHandler, IEventSystemHandler
+public class TimesUpPanel : MonoBehaviour, IPointerClickHandler
 {
     [HideInInspector]
     public GameObject TimesUp_t;
     //縮放速度
-    private ObscuredFloat Speed = (float)1f;
+    private ObscuredFloat Speed = 1f;
     //計時器
     private ObscuredFloat tempSpeed;
     private ObscuredFloat tempTimer;
