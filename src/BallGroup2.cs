@@ -76,7 +76,7 @@ public class BallGroup2 : MonoBehaviour {
     // Restores full opacity, since the fade left the frame clear.
     FrameBar_Img.color = Color.white;
     AddChildToList();
-    setChlidNumber();
+    setChildNumber();
   }
 
   /// <summary>
@@ -109,7 +109,7 @@ public class BallGroup2 : MonoBehaviour {
     yield return new WaitForSeconds(0.05f);
     FrameBar_Img.sprite = FrameBar_sprite[0];
     if (Ball_List[tempTypeNumber - 1].gameObject.activeSelf == false) {
-      setChlidNumber(tempTypeNumber);
+      setChildNumber(tempTypeNumber);
       SaveFirstBall();
     } else {
       StartCoroutine(DelayShowBalls());
@@ -137,9 +137,9 @@ public class BallGroup2 : MonoBehaviour {
   }
 
   /// <summary>
-  /// Sets the chlid number.
+  /// Sets the child number.
   /// </summary>
-  public void setChlidNumber () {
+  public void setChildNumber () {
     OpenBallNumber = 0;  // Reset it.. Because Not call Next Ball yet.
     // The int overload excludes 9, so a bar holds 6 to 8 balls. The frame grows about 55 units per
     // ball, from 385 for 6 to 495 for 8.
@@ -191,7 +191,7 @@ public class BallGroup2 : MonoBehaviour {
   /// <summary>
   /// Reuses the current count and frame size; only the first number balls are reshown.
   /// </summary>
-  private void setChlidNumber (int number) {
+  private void setChildNumber (int number) {
     OpenBallNumber = 0;  // Reset it.. Because Not call Next Ball yet.
     for (int i = 0; i < number; i++) {
       if (Ball_List[i].gameObject.activeSelf == false) {

@@ -43,7 +43,7 @@ public class Owl : MonoBehaviour {
         if (Group2_.gameObject.name.Contains("del")) {
             Group2_.gameObject.name = "BallsGroup Owl";
             Group2_.gameObject.SetActive(true);
-            Group2_.setChlidNumber();
+            Group2_.setChildNumber();
         }
         Group2_.ResetBallGroup();
         Group2_.SaveFirstBall();
